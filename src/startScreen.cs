@@ -29,7 +29,10 @@ public class startScreen : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	
+		// Once the tutorial is in, a tap anywhere starts the game, and only once.
+		if (isPlayerReady == true && isAnimating == false && Input.GetMouseButtonDown(0) == true) {
+			AnimateStart();
+		}
 	}
 	
 	public void AnimateStart () {

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class menuButton : MonoBehaviour {
+
+	void OnMouseDown () {
+		Application.LoadLevel(0);
+	}
+}

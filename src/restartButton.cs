@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class restartButton : MonoBehaviour {
+
+	void OnMouseDown () {
+		Application.LoadLevel(Application.loadedLevel);
+	}
+}
