@@ -46,7 +46,8 @@ public static class Program {
 
 	static void Show () {
 		GameObject manager = GameObject.Find("GameManager");
-		string state = manager == null ? "" : ", score " + manager.GetComponent<GameManager>().currentScore + (manager.GetComponent<GameManager>().isGameOver ? ", game over" : "");
+		GameManager gm = manager == null ? null : manager.GetComponent<GameManager>();
+		string state = gm == null ? "" : ", score " + gm.currentScore + (gm.isGameOver ? ", game over" : "");
 		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "level {0}, time {1:0.00} s, timeScale {2}{3}", Application.loadedLevel, Engine.frames / 60f, Time.timeScale, state));
 		foreach (GameObject o in Engine.objects) {
 			GUIText text = o.GetComponent<GUIText>();
