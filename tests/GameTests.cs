@@ -41,6 +41,10 @@ public class GameTests {
 		return Get<SpawnManager>("SpawnManager").vectorOfPrevLocations;
 	}
 
+	static IEnumerable<GameObject> Obstacles () {
+		return Engine.objects.Where(o => o.GetComponent<Enemy>() != null);
+	}
+
 	static GameManager GameOver (int score) {
 		Load(2);
 		GameManager gm = Get<GameManager>("GameManager");
@@ -129,8 +133,8 @@ public class GameTests {
 		Run("wait 0.02");
 		Vector3 row = Rows()[1];
 		float[] blocked = new float[] { -2, 0, 2 }.Where((x, lane) => row[lane] == 0).ToArray();
-		Assert.Equal(blocked, Engine.objects.Where(o => o.GetComponent<Enemy>() != null).Select(o => o.transform.position.x));
-		Assert.All(Engine.objects.Where(o => o.GetComponent<Enemy>() != null), o => Assert.Equal(5f, o.transform.position.y));
+		Assert.Equal(blocked, Obstacles().Select(o => o.transform.position.x));
+		Assert.All(Obstacles(), o => Assert.Equal(5f, o.transform.position.y));
 		Run("wait 0.98");
 		Assert.Equal(2, Rows().Count);
 		Run("wait 0.02");
@@ -159,7 +163,7 @@ public class GameTests {
 		Load(2);
 		Run("wait 20");
 		Assert.True(Get<GameManager>("GameManager").isGameOver);
-		Assert.Contains(Engine.objects, o => o.GetComponent<Enemy>() != null && o.transform.position.x == 0 && o.transform.position.y <= -3);
+		Assert.Contains(Obstacles(), o => o.transform.position.x == 0 && o.transform.position.y <= -3);
 		int rows = Rows().Count;
 		Run("wait 5");
 		Assert.Equal(rows, Rows().Count);
