@@ -74,13 +74,14 @@ public class PlayerControls : MonoBehaviour {
 			}
 
 			if (currentPos > toPos) {
-				targetX = transform.position.x - playerSpeed;
+				targetX = toX - movementGap;
 			} else {
-				targetX = transform.position.x + playerSpeed;
+				targetX = toX + movementGap;
 			}
 
-			// Each call starts one tween of playerSpeed units toward the tapped side. Because
-			// currentPos is set to toPos below in the same call, this runs once per lane change.
+			// Each call starts one tween from the current lane to the next one on the tapped side, so a
+			// tap during a move still ends on a lane. Because currentPos is set to toPos below in the
+			// same call, this runs once per lane change.
 			LeanTween.moveX(gameObject, targetX, 0.2f).setEase(LeanTweenType.easeOutCubic);
 			
 			if (Mathf.Abs(transform.position.x - toPosition[toPos]) < leeway) {

@@ -122,6 +122,9 @@ public class GameTests {
 		Run("tap -1 0", "wait 0.3", "tap -1 0", "wait 0.3", "tap -1 0", "wait 0.3");
 		Assert.Equal(-2f, At("Player").position.x);
 		Assert.Equal(3, Said("sound: moveEffect"));
+		// A tap during a move still ends on a lane.
+		Run("tap 1 0", "wait 0.05", "tap 1 0", "wait 0.05", "tap -1 0", "wait 0.3");
+		Assert.Equal(0f, At("Player").position.x);
 	}
 
 	[Fact]
