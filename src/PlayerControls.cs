@@ -21,7 +21,7 @@ public class PlayerControls : MonoBehaviour {
 	public GameObject rightArrow;
 	
 	private GameManager gm;
-	private bool haventDie;
+	private bool hasFallen;
 	
 	void Start () {
 		// The three lane x positions are packed into x, y and z so lanes 0 to 2 can index them.
@@ -31,24 +31,24 @@ public class PlayerControls : MonoBehaviour {
 		shouldMove = false;
 
 		gm = GameObject.Find("GameManager").GetComponent<GameManager>();
-		haventDie = false;
+		hasFallen = false;
 	}
 	
 	void Update () {
 
 		if (gm.isGameOver == false) {
-			WhateverIWant();
+			CheckInputAndMove();
 		} else {
-			// haventDie keeps the fall animation from being re-triggered on every frame after game
+			// hasFallen keeps the fall animation from being re-triggered on every frame after game
 			// over.
-			if (haventDie == false) {
-				haventDie = true;
+			if (hasFallen == false) {
+				hasFallen = true;
 				anim.SetBool("felldown", true);
 			}
 		}
 	}
 
-	void WhateverIWant () {
+	void CheckInputAndMove () {
 		InputCheck();
 		MovementResolution();
 	}
