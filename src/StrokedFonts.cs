@@ -11,11 +11,10 @@ public class StrokedFonts : MonoBehaviour
 	
 	void  Start ()
 	{
-		Color col2 = strokeColor;
-		stroke1.color = col2;  
-		stroke2.color = col2;
-		stroke3.color = col2;
-		stroke4.color = col2;
+		stroke1.color = strokeColor;  
+		stroke2.color = strokeColor;
+		stroke3.color = strokeColor;
+		stroke4.color = strokeColor;
 	
 		// Wider screens get 4-pixel offsets and a doubled font size; others get 2-pixel offsets at
 		// the original size.
@@ -58,9 +57,9 @@ public class StrokedFonts : MonoBehaviour
 	{
 		stroke4.text = stroke3.text = stroke2.text = stroke1.text = mainText.text; //mirror main text
 		
-		Color col2 = strokeColor;
-		col2.a = mainText.color.a; //mirror main text fade level
+		Color fadedStrokeColor = strokeColor;
+		fadedStrokeColor.a = mainText.color.a; //mirror main text fade level
 		
-		stroke4.color = stroke3.color = stroke2.color = stroke1.color = col2;
+		stroke4.color = stroke3.color = stroke2.color = stroke1.color = fadedStrokeColor;
 	}
 }

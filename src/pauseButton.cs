@@ -32,7 +32,6 @@ public class pauseButton : MonoBehaviour {
 		if (gm.isGameOver == true)
 			return;
 		
-		float tempX = Time.timeScale;
 		// Toggles between stopped and normal speed.
 		Time.timeScale = (Time.timeScale > 0) ? 0 : 1;
 		
