@@ -93,10 +93,9 @@ public class LoseScreen : MonoBehaviour {
 		if (highScore < gm.currentScore) {
 			// High score and rank are stored per game mode by prefixing the mode string to each
 			// key.
-			string differentKeyName = PlayerPrefs.GetString("game mode") + "High Score";
-			PlayerPrefs.SetInt(differentKeyName, gm.currentScore);
-			differentKeyName = PlayerPrefs.GetString("game mode") + "rank";
-			PlayerPrefs.SetString(differentKeyName, squeezeSkillNames[rank]);
+			PlayerPrefs.SetInt(keyName, gm.currentScore);
+			string rankKeyName = PlayerPrefs.GetString("game mode") + "rank";
+			PlayerPrefs.SetString(rankKeyName, squeezeSkillNames[rank]);
 		}
 		
 		GameObject.FindGameObjectWithTag ("GameController").GetComponent<AdInterstitial> ().CallInterstitialAd();
