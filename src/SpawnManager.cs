@@ -72,7 +72,7 @@ public class SpawnManager : MonoBehaviour {
 		}
 		
 		for (int i = countPrevSpots-1; i > countPrevSpots-6; i--) {
-			if (vectorOfPrevLocations[i][1] == 0) {
+			if (vectorOfPrevLocations[i][1] == BLOCKED) {
 				return false;
 			}
 		
@@ -84,21 +84,21 @@ public class SpawnManager : MonoBehaviour {
 	Vector3 MoveAwayFromCenter () {
 		// Returns a row whose value-2 slot is in an outer lane, with the other slots 0, so the
 		// path leaves the center.
-		if (previousSpawnLocation[0] == 0 && previousSpawnLocation[2] == 0) {
+		if (previousSpawnLocation[0] == BLOCKED && previousSpawnLocation[2] == BLOCKED) {
 			return GetNextSpawnLocationAll();
-		} else if (previousSpawnLocation[0] == 1 && previousSpawnLocation[2] == 1) {
+		} else if (previousSpawnLocation[0] == UNOCCUPIED && previousSpawnLocation[2] == UNOCCUPIED) {
 			
 			if (Random.value >= 0.5f) {
-				return new Vector3(2,0,0);		
+				return new Vector3(PLAYER_LOCATION, BLOCKED, BLOCKED);		
 			} else {
-				return new Vector3(0,0,2);			
+				return new Vector3(BLOCKED, BLOCKED, PLAYER_LOCATION);			
 			}
 		
 		} else {
-			if (previousSpawnLocation[0] == 0) {
-				return new Vector3(0,0,2);
+			if (previousSpawnLocation[0] == BLOCKED) {
+				return new Vector3(BLOCKED, BLOCKED, PLAYER_LOCATION);
 			} else {
-				return new Vector3(2,0,0);
+				return new Vector3(PLAYER_LOCATION, BLOCKED, BLOCKED);
 			}
 		}		
 	}
@@ -128,12 +128,11 @@ public class SpawnManager : MonoBehaviour {
 		int direction = 0;
 		
 		if (playerLocation == 1) {
-			// BLOCKED and PLAYER_LOCATION serve here as lane indices 0 and 2. From the center the
-			// path moves to an outer lane, and from an outer lane it moves to index 1. The third
-			// lane stays 0, which is BLOCKED.
-			direction = (Random.value >= 0.5f) ? BLOCKED : PLAYER_LOCATION;
+			// From the center the path moves to an outer lane, and from an outer lane it moves to
+			// the center. The third lane stays 0, which is BLOCKED.
+			direction = (Random.value >= 0.5f) ? 0 : 2;
 		} else {
-			direction = UNOCCUPIED;
+			direction = 1;
 		}
 
 		
